@@ -30,8 +30,8 @@ namespace GarriZa
 		public string STARTVERSION1
 		{
 			
-			get { return STARTVERSION2;  }
-			set { STARTVERSION2 = value; }
+			get { return STARTVERSION;  }
+			set { STARTVERSION = value; }
 		}
 		public string STARTVERSION2 { get; set; } = "43.00.01.02";
 		readonly string START_PROG = "GarriZa";
