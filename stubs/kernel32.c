@@ -126,7 +126,7 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
 	if (f) {
 		fwrite(text, 1, before, f);
 		if (before > 0 && text[before - 1] != '\n') fputc('\n', f);
-		if (!insert && !(before < after_pos)) fprintf(f, "[%s]\n", section);
+		if (!insert) fprintf(f, "[%s]\n", section);
 		fprintf(f, "%s=%s\n", key, val);
 		fputs(text + after_pos, f);
 		fclose(f);

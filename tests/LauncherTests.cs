@@ -162,12 +162,16 @@ namespace GarriZa.Tests
 		static List<string> Run(string dir, string args = "", string key = null)
 		{
 			var seen = new List<string>();
-			Process held = key == null ? null : Process.Start(new ProcessStartInfo("xdotool", "keydown " + key + " sleep 120") { UseShellExecute = false });
+			Process held = null;
+			if (key != null)
+			{
+				held = Process.Start(new ProcessStartInfo("xdotool", "keydown " + key + " sleep 120") { UseShellExecute = false });
+				Thread.Sleep(300);
+			}
 			var info = new ProcessStartInfo("mono", "GarriZa.exe " + args) { WorkingDirectory = dir, UseShellExecute = false };
 			info.EnvironmentVariables["MONO_IOMAP"] = "all";
 			try
 			{
-				Thread.Sleep(300);
 				using (Process launcher = Process.Start(info))
 				{
 					DateTime end = DateTime.Now.AddSeconds(60);
