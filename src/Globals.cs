@@ -68,7 +68,7 @@ namespace GarriZa
 
             for (int i = 0; i < data.Length; i++)
             {
-                if (data[i] == '%')
+                if (data[i] == '%' && i + 2 < data.Length)
                 {
                     string toConvert = "";
                     toConvert = data[i + 1].ToString();
@@ -131,7 +131,7 @@ namespace GarriZa
             str1 = str1.Replace("Æ", "Ae");
             str1 = str1.Replace("œ", "oe");
             str1 = str1.Replace("Œ", "Oe");
-            str1 = str1.Replace("¢", "oe");
+            str1 = str1.Replace("ø", "oe");
             str1 = str1.Replace("Ø", "Oe");
             str1 = str1.Replace("í", "i");
             str1 = str1.Replace("Í", "I");
@@ -144,7 +144,7 @@ namespace GarriZa
             str1 = str1.Replace("ù", "u");
             str1 = str1.Replace("Ù", "U");
             str1 = str1.Replace("ú", "u");
-            str1 = str1.Replace("ú", "u");
+            str1 = str1.Replace("Ú", "U");
             str1 = str1.Replace("ú", "u");
             str1 = str1.Replace("û", "u");
             str1 = str1.Replace("Û", "U");
@@ -156,7 +156,7 @@ namespace GarriZa
             str1 = str1.Replace("ñ", "n");
             str1 = str1.Replace("Ñ", "N");
             str1 = str1.Replace("ý", "y");
-            str1 = str1.Replace("ÿ", "Y");
+            str1 = str1.Replace("ÿ", "y");
             str1 = str1.Replace("Ý", "Y");
             str1 = str1.Replace(" ", "");
             str1 = str1.Replace("-", "");
@@ -251,8 +251,14 @@ namespace GarriZa
                 {
                     System.Globalization.CultureInfo OldCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
                     System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-                    result = Convert.ToDateTime(data);
-                    System.Threading.Thread.CurrentThread.CurrentCulture = OldCulture;
+                    try
+                    {
+                        result = Convert.ToDateTime(data);
+                    }
+                    finally
+                    {
+                        System.Threading.Thread.CurrentThread.CurrentCulture = OldCulture;
+                    }
                 }
                 else
                 {
