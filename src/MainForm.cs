@@ -280,6 +280,8 @@ namespace GarriZa
 		//*************************************************************************
 		private bool GetHTTPFile(string info, string root, string src, string dst)
 		{
+			HttpWebResponse Response = null;
+			FileStream Writestream = null;
 			try
 			{
 				Byte[] buffer = new Byte[8192];
@@ -310,7 +312,7 @@ namespace GarriZa
 				}
 				Request.Timeout = 15000; // timeout is ms
 				
-				HttpWebResponse Response = (HttpWebResponse)Request.GetResponse();
+				Response = (HttpWebResponse)Request.GetResponse();
 				Stream Responsestream = Response.GetResponseStream();
 				Convert.ToInt32(Response.Headers["Content-Length"]);
 				DateTime lastModifyDate=Globals.ConvertDateTime(Response.Headers["Last-Modified"]);
@@ -323,7 +325,7 @@ namespace GarriZa
 				
 				Int32 length2 = 0;
 				int i = 0;
-				FileStream Writestream = new FileStream(UpdatePath + @"\" + dst,
+				Writestream = new FileStream(UpdatePath + @"\" + dst,
 				                                        FileMode.Create,
 				                                        FileAccess.Write);
 				do
@@ -363,6 +365,11 @@ namespace GarriZa
 				}
 				return false;
 			}
+			finally
+			{
+				if (Writestream != null) Writestream.Close();
+				if (Response != null) Response.Close();
+			}
 		}
 	
 		//*************************************************************************
@@ -399,7 +406,9 @@ namespace GarriZa
 						System.IO.StreamReader sr = File.OpenText(UpdatePath + @"\update.xml");
 						ArrayList files = new ArrayList();
 						XmlDocument xmlDoc = new XmlDocument();
-						xmlDoc.LoadXml(sr.ReadToEnd());
+						string xml = sr.ReadToEnd();
+						sr.Close();
+						xmlDoc.LoadXml(xml);
 						foreach (XmlNode x in xmlDoc.DocumentElement)
 						{
 							if (x.Name == "version")
@@ -422,8 +431,6 @@ namespace GarriZa
 								files.Add(f);
 							}
 						}
-	
-						sr.Close();
 	
 						progressBar1.Maximum = files.Count;
 						string sURL = newVERSION + "/";
@@ -766,7 +773,7 @@ namespace GarriZa
 						app.StartInfo.Arguments = "-start ";
 						foreach (string item in CommandLine)
 						{
-							app.StartInfo.Arguments = app.StartInfo.Arguments + item + " ";
+							app.StartInfo.Arguments = app.StartInfo.Arguments + (item.Contains(" ") ? "\"" + item + "\"" : item) + " ";
 						}
 						app.StartInfo.Arguments = app.StartInfo.Arguments.Trim();
 	
@@ -784,7 +791,18 @@ namespace GarriZa
 					Globals.WriteStartLOG(" Gestartet: \\" + MAIN_PROG +".exe " +app.StartInfo.Arguments);
 				}
 				catch
-				{}
+					(Exception y)
+				{
+					Globals.WriteStartLOG(" Exception: " + y.Message);
+					if (!MustUpdate)
+					{
+						MessageBox.Show(y.Message);
+					}
+					else
+					{
+						Globals.WriteErrorLOG( y.Message);
+					}
+				}
 			}
 			catch
 				(Exception y)
@@ -822,7 +840,7 @@ namespace GarriZa
 					
 					if (CommandLine.Length>0)
 					{
-						app2.StartInfo.Arguments = CommandLine[0] + " -start";
+						app2.StartInfo.Arguments = (CommandLine[0].Contains(" ") ? "\"" + CommandLine[0] + "\"" : CommandLine[0]) + " -start";
 					}
 					else
 					{
