@@ -19,7 +19,7 @@ namespace GarriZa
         public static string ConvertToBase64(string data)
         {
             if (data == null) return "";
-            return System.Convert.ToBase64String(Encoding.UTF8.GetBytes(data)).ToString(); ;
+            return System.Convert.ToBase64String(Encoding.UTF8.GetBytes(data));
         }
         public static string ConvertFromBase64(string data)
         {
@@ -52,7 +52,7 @@ namespace GarriZa
             {
                 if (data[i] == '*' || data[i] == '#' || data[i] == '%' || data[i] == '<' || data[i] == '>' || data[i] == '"' || data[i] == '&' || data[i] < '\x0021' || data[i] > '\x0080')
                 {
-                    metaString += "%" + String.Format("{0:x2}", (int)((byte)(data[i])));
+                    metaString += "%" + String.Format("{0:x2}", (byte)data[i]);
                 }
                 else
                 {
@@ -70,12 +70,10 @@ namespace GarriZa
             {
                 if (data[i] == '%' && i + 2 < data.Length)
                 {
-                    string toConvert = "";
-                    toConvert = data[i + 1].ToString();
+                    string toConvert = data[i + 1].ToString();
                     toConvert += data[i + 2].ToString();
                     int val = Convert.ToInt16(Converter.HexToDec.Convert(toConvert));
-                    char c = (char)val;
-                    metaString += ((char)c).ToString();
+                    metaString += ((char)val).ToString();
                     i = i + 2;
                 }
                 else
