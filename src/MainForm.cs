@@ -45,7 +45,7 @@ namespace GarriZa
 		readonly string PRODUCT = "GarriZa";
 		
 		readonly string INI =  "GarriZa.ini";
-		string UPDADTE_URL ="";
+		string UPDATE_URL ="";
 		
 		string VERSION = string.Empty;
 		bool testversion=false;
@@ -165,7 +165,7 @@ namespace GarriZa
 	        	Thread.CurrentThread.CurrentUICulture = thisCulture;
 	        	
 	        	GetPrivateProfileString(PRODUCT, "URL", URL, temp, 255, Application.StartupPath + "\\" + INI);
-				UPDADTE_URL = temp.ToString();
+				UPDATE_URL = temp.ToString();
 				
 				GetPrivateProfileString(PRODUCT, "INIT", "", temp, 255, Application.StartupPath + "\\" + INI);
 				UpdatePath = Application.StartupPath + "\\update";
@@ -271,9 +271,9 @@ namespace GarriZa
 		//*************************************************************************
 		private void EndRunningMainProg()
 		{
-		    foreach (Process processName in Process.GetProcessesByName(MAIN_PROG))
+		    foreach (Process process in Process.GetProcessesByName(MAIN_PROG))
 		    {
-		        processName.CloseMainWindow();
+		        process.CloseMainWindow();
 		    }
 		}
 	
@@ -285,7 +285,7 @@ namespace GarriZa
 			try
 			{
 				Byte[] buffer = new Byte[8192];
-				HttpWebRequest Request = (HttpWebRequest)WebRequest.Create(UPDADTE_URL + root + src+"?dummy="+DateTime.Now.Ticks.ToString());
+				HttpWebRequest Request = (HttpWebRequest)WebRequest.Create(UPDATE_URL + root + src+"?dummy="+DateTime.Now.Ticks.ToString());
 				GetPrivateProfileString(PRODUCT, "PROXY", "", temp, 255, System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\" + INI);
 				PROXY = temp.ToString();
 				GetPrivateProfileString(PRODUCT, "PROXY_PORT", "", temp, 255, System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\" + INI);
@@ -323,7 +323,7 @@ namespace GarriZa
 					Application.DoEvents();
 				}
 				
-				Int32 length2 = 0;
+				Int32 length = 0;
 				int i = 0;
 				Writestream = new FileStream(UpdatePath + @"\" + dst,
 				                                        FileMode.Create,
@@ -335,10 +335,10 @@ namespace GarriZa
 					{
 						Writestream.Write(buffer, 0, i);
 					}
-					length2 += i;
+					length += i;
 					if (info != "")
 					{
-						Status.Text = info + " (" + length2.ToString() + " Bytes)";
+						Status.Text = info + " (" + length.ToString() + " Bytes)";
 						Application.DoEvents();
 					}
 				}	while (i > 0);
@@ -389,10 +389,10 @@ namespace GarriZa
 	
 				string updatePath = System.Windows.Forms.Application.StartupPath + @"\update";
 				string newVERSION = VERSION;
-				string URL2 = "";
+				string rootFiles = "";
 				
-				string URL3 = "";
-				if (testversion)URL3 = "testversion/";
+				string rootUpdateXml = "";
+				if (testversion)rootUpdateXml = "testversion/";
 
 				GetPrivateProfileString(PRODUCT, "PROXY_SERVICE", "0", temp, 255, System.Windows.Forms.Application.StartupPath + "\\" + INI);
 				String PROXY_SERVICE = temp.ToString();
@@ -401,7 +401,7 @@ namespace GarriZa
 
 				if ((PROXY_SERVICE == "0")||(STRG <0)|(LSHIFT<0))
 				{
-					if (GetHTTPFile("", URL3, "update.xml", "update.xml"))
+					if (GetHTTPFile("", rootUpdateXml, "update.xml", "update.xml"))
 					{
 						System.IO.StreamReader sr = File.OpenText(UpdatePath + @"\update.xml");
 						ArrayList files = new ArrayList();
@@ -460,11 +460,11 @@ namespace GarriZa
 									{
 										if (testversion)
 										{
-											URL2 = "testversion_dll/";
+											rootFiles = "testversion_dll/";
 										}
 										else
 										{
-											URL2 = "DLL/";
+											rootFiles = "DLL/";
 										}
 	
 									}
@@ -472,11 +472,11 @@ namespace GarriZa
 									{
 										if (testversion)
 										{
-											URL2 = "testversion/";
+											rootFiles = "testversion/";
 										}
 										else
 										{
-											URL2 = sURL;
+											rootFiles = sURL;
 										}
 									}
 								}
@@ -583,7 +583,7 @@ namespace GarriZa
 										Status.Text = "Download File " + f.INFO;
 									}
 		
-									if (!GetHTTPFile(f.INFO, URL2, f.SRC, f.DST))
+									if (!GetHTTPFile(f.INFO, rootFiles, f.SRC, f.DST))
 									{
 										newVERSION = "";
 										break;
@@ -595,13 +595,13 @@ namespace GarriZa
 										{
 											using (FileStream fs = new FileStream(updatePath + @"\" + fn, FileMode.Create, FileAccess.Write, FileShare.Write))
 											{
-												byte[] buffer10 = new byte[204800];
+												byte[] buffer = new byte[204800];
 												int bytesRead = 0;
 												int decompressedTotalRead = 0;
 												while (true)
 												{
-													bytesRead = ds.Read(buffer10, 0, buffer10.Length);
-													fs.Write(buffer10, 0, bytesRead);
+													bytesRead = ds.Read(buffer, 0, buffer.Length);
+													fs.Write(buffer, 0, bytesRead);
 													if (bytesRead == 0)
 													{
 														break;
