@@ -27,13 +27,6 @@ namespace GarriZa
 		
 		string STARTVERSION = "44.00.01.04";		//INITIAL Startversion
 		
-		public string STARTVERSION1
-		{
-			
-			get { return STARTVERSION;  }
-			set { STARTVERSION = value; }
-		}
-		public string STARTVERSION2 { get; set; } = "43.00.01.02";
 		readonly string START_PROG = "GarriZa";
 		readonly string MAIN_PROG = "QuadaRix";
 	
@@ -176,7 +169,7 @@ namespace GarriZa
 				GetPrivateProfileString(PRODUCT, "FILEVERSION", INIT_VERSION, temp, 255, Application.StartupPath + "\\" + INI);
 				VERSION = temp.ToString();
 				label2.Text = "Version " + VERSION;
-				WritePrivateProfileString(PRODUCT, "STARTVERSION", STARTVERSION1, Application.StartupPath + "\\" + INI);
+				WritePrivateProfileString(PRODUCT, "STARTVERSION", STARTVERSION, Application.StartupPath + "\\" + INI);
 				
 			}
 			catch
@@ -488,8 +481,7 @@ namespace GarriZa
 											continue;
 								}
 								
-								DateTime file_date = DateTime.MinValue;
-								file_date=f.DATE;
+								DateTime file_date = f.DATE;
 	
 								string fn = f.DST.Substring(0, f.DST.Length - 3);
 	
@@ -597,7 +589,6 @@ namespace GarriZa
 											{
 												byte[] buffer = new byte[204800];
 												int bytesRead = 0;
-												int decompressedTotalRead = 0;
 												while (true)
 												{
 													bytesRead = ds.Read(buffer, 0, buffer.Length);
@@ -606,7 +597,6 @@ namespace GarriZa
 													{
 														break;
 													}
-													decompressedTotalRead += bytesRead;
 												}
 												fs.Close();
 												ds.Close();
