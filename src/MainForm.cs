@@ -338,7 +338,6 @@ namespace GarriZa
 				
 				Writestream.Close();
 				File.SetLastWriteTime(UpdatePath + @"\" + dst, lastModifyDate);
-				Response.Close();
 				return true;
 			}
 			catch (Exception y)
